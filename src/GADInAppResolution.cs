@@ -1,0 +1,9 @@
+/// <summary>
+/// Zero is RESOLUTION_SUCCESS; every nonzero member is some other outcome.
+/// </summary>
+public enum GADInAppResolution {
+	RESOLUTION_SUCCESS     = 0,  
+	RESOLUTION_FAILURE     = 1, 
+	RESOLUTION_INVALID_PRODUCT = 2, 
+	RESOLUTION_CANCELLED = 3
+}

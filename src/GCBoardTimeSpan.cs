@@ -1,0 +1,8 @@
+/// <summary>
+/// Same numbers as GPBoardTimeSpan: TODAY 0, WEEK 1, ALL_TIME 2.
+/// </summary>
+public enum GCBoardTimeSpan {
+	ALL_TIME    = 2,
+	WEEK        = 1,
+	TODAY       = 0
+}
