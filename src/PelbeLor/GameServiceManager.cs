@@ -50,6 +50,9 @@ namespace PelbeLor
 
         public void OnAndroidPlayerConnected(CEvent e)
         {
+            // Marked connected first, so SubmitScore below does not drop the upload.
+            m_isConnected = true;
+
             // The first successful login uploads an existing best time. Milliseconds are times
             // 100, so 0.5 seconds is submitted as 50000.
             if (!PlayerPrefs.HasKey(m_kGooglePlayLoginSuccessKey))
@@ -64,8 +67,6 @@ namespace PelbeLor
                         (int)(Utility.SecondToMilliSecond(TMonoSingleton<UserManager>.Instance.BestTotalTime) * 100.0f));
                 }
             }
-
-            m_isConnected = true;
         }
 
         public void CheckConnection()
