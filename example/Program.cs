@@ -44,7 +44,9 @@ public static class Program
             case "tap" when argument == null:
                 PlayerLoop.Tap(new Vector2(1.0f, 1.0f));
                 break;
-            case "tap" when GameObject.Find(argument) != null:
+            case "tap" when GameObject.Find(argument) == null:
+                return "no active object named " + argument + "\n";
+            case "tap":
                 PlayerLoop.Tap(argument);
                 break;
             case "wait" when float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):

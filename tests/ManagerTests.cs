@@ -94,37 +94,34 @@ public class ManagerTests : World
         Assert.Equal(new Color(0.0f, 0.0f, 1.0f), text.color);
     }
 
+    /// <summary>Asks for the interstitial this many times and gives what was shown.</summary>
+    static string AskInterstitial(SPASAdManager ads, int calls)
+    {
+        for (int i = 0; i < calls; ++i)
+        {
+            ads.ShowAdMobInterstisial();
+        }
+        return PlayerLoop.Printout();
+    }
+
     [Fact]
     public void InterstitialWaitsForTheThirdCallAndThreeMinutesKeptAcrossLaunches()
     {
         SPASAdManager ads = TMonoSingleton<SPASAdManager>.Create();
-        ads.ShowAdMobInterstisial();
-        Assert.DoesNotContain("Interstitial", PlayerLoop.Printout());
+        Assert.DoesNotContain("Interstitial", AskInterstitial(ads, 1));
         ads.InitAdMob();
-        ads.ShowAdMobInterstisial();
-        ads.ShowAdMobInterstisial();
-        Assert.DoesNotContain("Interstitial", PlayerLoop.Printout());
+        Assert.DoesNotContain("Interstitial", AskInterstitial(ads, 2));
 
-        int calls = 0;
-        while (!PlayerLoop.Printout().Contains("Interstitial ad") && calls++ < 100)
+        for (int calls = 1; !AskInterstitial(ads, 1).Contains("Interstitial ad"); ++calls)
         {
-            ads.ShowAdMobInterstisial();
+            Assert.True(calls < 100);
         }
-        Assert.True(calls < 100);
-        for (int i = 0; i < 100; ++i)
-        {
-            ads.ShowAdMobInterstisial();
-        }
-        Assert.DoesNotContain("Interstitial", PlayerLoop.Printout());
+        Assert.DoesNotContain("Interstitial", AskInterstitial(ads, 100));
 
         PlayerLoop.Reset();
         ads = TMonoSingleton<SPASAdManager>.Create();
         ads.InitAdMob();
-        for (int i = 0; i < 100; ++i)
-        {
-            ads.ShowAdMobInterstisial();
-        }
-        Assert.DoesNotContain("Interstitial", PlayerLoop.Printout());
+        Assert.DoesNotContain("Interstitial", AskInterstitial(ads, 100));
     }
 
     [Fact]
