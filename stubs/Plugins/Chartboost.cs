@@ -6,7 +6,7 @@ namespace ChartboostSDK
 {
     public enum CBLocation { Default }
 
-    public class ChartboostView
+    internal class ChartboostView
     {
         public bool isOpen;
     }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
     }
 
     public struct Quaternion
@@ -78,9 +77,9 @@ namespace UnityEngine
         public static void Vibrate() { PlayerLoop.Show("Vibrate"); }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
     public enum KeyCode { Escape = 27 }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { MiddleCenter = 4, LowerCenter = 7 }
     public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, WP8Player = 20 }
     public enum SystemLanguage { Chinese = 6, English = 10, Japanese = 22, Korean = 23 }
 
