@@ -72,8 +72,6 @@ public static class Program
 /// <summary>The scenes and prefabs as the Unity project holds them.</summary>
 public static class SceneTable
 {
-    static readonly string[] s_testScenes = { "ColorChangeTestScene", "VibrateTestScene", "MoveTestScene" };
-
     /// <param name="splashNextScene">The scene the splash goes on to.</param>
     public static void Register(string splashNextScene)
     {
@@ -117,7 +115,7 @@ public static class SceneTable
         initializer.UseChartBoost = initializer.UseNoAdPurchase = true;
         initializer.AndroidNoAdProductId = "noads";
         initializer.AndroidDonationProductId = "donation";
-        Make("TestManager").AddComponent<TestManager>().TestScenes = (string[])s_testScenes.Clone();
+        Make("TestManager").AddComponent<TestManager>().TestScenes = new[] { "ColorChangeTestScene", "VibrateTestScene", "MoveTestScene" };
         Make("UserManager").AddComponent<UserManager>();
         Make("ColorManager").AddComponent<ColorManager>();
         Make("InputManager").AddComponent<InputManager>();
