@@ -29,19 +29,8 @@ public static class GoogleMobileAd
 
 public class UM_AdManager : MonoBehaviour
 {
-    static UM_AdManager s_instance;
 
-    public static UM_AdManager instance
-    {
-        get
-        {
-            if (s_instance == null)
-            {
-                s_instance = new GameObject { name = "UM_AdManager" }.AddComponent<UM_AdManager>();
-            }
-            return s_instance;
-        }
-    }
+    public static UM_AdManager instance { get { return PluginObject<UM_AdManager>.instance; } }
 
     /// <summary>No ad network to reach: there is nothing to set up.</summary>
     public void Init()

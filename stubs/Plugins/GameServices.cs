@@ -29,21 +29,10 @@ public class GooglePlayConnection : EventDispatcher
 
 public class UM_GameServiceManager : MonoBehaviour
 {
-    static UM_GameServiceManager s_instance;
     readonly Dictionary<string, int> m_scores = new Dictionary<string, int>();
     readonly Dictionary<string, float> m_achievements = new Dictionary<string, float>();
 
-    public static UM_GameServiceManager instance
-    {
-        get
-        {
-            if (s_instance == null)
-            {
-                s_instance = new GameObject { name = "UM_GameServiceManager" }.AddComponent<UM_GameServiceManager>();
-            }
-            return s_instance;
-        }
-    }
+    public static UM_GameServiceManager instance { get { return PluginObject<UM_GameServiceManager>.instance; } }
 
     public void Connect()
     {
@@ -76,5 +65,23 @@ public class UM_GameServiceManager : MonoBehaviour
     public void ShowAchievementsUI()
     {
         PlayerLoop.Show("Achievements: " + (m_achievements.Count == 0 ? "none" : string.Join(", ", m_achievements.Select(kv => kv.Key + " " + kv.Value + "%"))));
+    }
+}
+
+/// <summary>A plug-in's own object, made anew once the one before is destroyed.</summary>
+public static class PluginObject<T> where T : MonoBehaviour
+{
+    static T s_instance;
+
+    public static T instance
+    {
+        get
+        {
+            if (s_instance == null)
+            {
+                s_instance = new GameObject { name = typeof(T).Name }.AddComponent<T>();
+            }
+            return s_instance;
+        }
     }
 }
