@@ -72,7 +72,7 @@ namespace UnityEngine
         /// <summary>The live collider that holds the point, or null.</summary>
         public static Collider2D OverlapPoint(Vector2 point)
         {
-            return PlayerLoop.LiveObjects().Where(go => go.activeInHierarchy)
+            return PlayerLoop.ActiveObjects()
                 .Select(go => go.GetComponent<Collider2D>())
                 .FirstOrDefault(collider => collider != null && collider.enabled && collider.Contains(point));
         }

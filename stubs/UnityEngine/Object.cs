@@ -45,7 +45,7 @@ namespace UnityEngine
 
         public static Object FindObjectOfType(Type type)
         {
-            return PlayerLoop.LiveObjects().Where(go => go.activeInHierarchy)
+            return PlayerLoop.ActiveObjects()
                 .SelectMany(go => go.m_components).FirstOrDefault(type.IsInstanceOfType);
         }
     }
@@ -98,7 +98,7 @@ namespace UnityEngine
         /// <summary>The active object with this name, or null.</summary>
         public static GameObject Find(string name)
         {
-            return PlayerLoop.LiveObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
+            return PlayerLoop.ActiveObjects().FirstOrDefault(go => go.name == name);
         }
     }
 

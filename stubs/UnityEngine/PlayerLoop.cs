@@ -115,7 +115,7 @@ namespace UnityEngine
                     Call(behaviour, "Update");
                 }
             }
-            foreach (GameObject go in LiveObjects().Where(go => go.activeInHierarchy))
+            foreach (GameObject go in ActiveObjects())
             {
                 go.GetComponent<Rigidbody2D>()?.Step(Time.deltaTime);
             }
@@ -203,7 +203,7 @@ namespace UnityEngine
                 return "[quit]\n";
             }
             List<string> items = new List<string>();
-            foreach (GameObject go in LiveObjects().Where(go => go.activeInHierarchy))
+            foreach (GameObject go in ActiveObjects())
             {
                 foreach (Behaviour shown in go.m_components.OfType<Behaviour>().Where(b => b.enabled))
                 {
@@ -245,6 +245,8 @@ namespace UnityEngine
         }
 
         internal static List<GameObject> LiveObjects() { return s_objects.Where(go => !go.m_destroyed).ToList(); }
+
+        internal static IEnumerable<GameObject> ActiveObjects() { return LiveObjects().Where(go => go.activeInHierarchy); }
 
         static List<MonoBehaviour> Behaviours() { return LiveObjects().SelectMany(go => go.m_components.OfType<MonoBehaviour>()).ToList(); }
 
