@@ -76,7 +76,7 @@ namespace UnityEngine
             get
             {
                 return Environment.GetEnvironmentVariable("UNITY_PLAYERPREFS") ?? Path.Combine(
-                    Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "playerprefs.txt");
+                    Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "playerprefs.txt");
             }
         }
 
