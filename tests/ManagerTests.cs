@@ -163,6 +163,7 @@ public class ManagerTests : World
         PurchaseManager purchases = TMonoSingleton<PurchaseManager>.Create();
         purchases.InitBasicProduct("noads", "donation");
         ads.ShowAdMobBanner();
+        PlayerLoop.Frame();
 
         purchases.PurchaseNoAds();
         purchases.PurchaseDonation();
@@ -179,6 +180,13 @@ public class ManagerTests : World
         purchases.Restore();
         Assert.Contains("Banner 1 removed", PlayerLoop.Printout());
         Assert.False(ads.IsUseAdMob);
+
+        PlayerLoop.Reset();
+        SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest("noads");
+        screen = Launch("ReadyScene");
+        Assert.Equal("ReadyScene", Application.loadedLevelName);
+        Assert.DoesNotContain("Banner", screen);
+        Assert.DoesNotContain("Chartboost interstitial", screen);
     }
 
     [Fact]

@@ -29,9 +29,10 @@ public class UM_InAppPurchaseManager : EventDispatcher
 {
     readonly HashSet<string> m_paidProducts = new HashSet<string>();
 
+    /// <summary>The connection finishes on the next frame, as a store's does.</summary>
     public void Init()
     {
-        dispatch("on_billing_connect_finished", new UM_BillingConnectionResult { isSuccess = true });
+        PlayerLoop.NextFrame(() => dispatch("on_billing_connect_finished", new UM_BillingConnectionResult { isSuccess = true }));
     }
 
     /// <summary>The store takes no payment, so every purchase flow ends unpaid.</summary>

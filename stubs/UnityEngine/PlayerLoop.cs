@@ -19,6 +19,7 @@ namespace UnityEngine
 
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Object> s_pendingDestroy = new List<Object>();
+        static readonly List<Action> s_nextFrame = new List<Action>();
         static readonly Dictionary<Type, object> s_services = new Dictionary<Type, object>();
         static readonly List<string> s_shown = new List<string>();
         static readonly List<KeyValuePair<string, Action<bool>>> s_prompts = new List<KeyValuePair<string, Action<bool>>>();
@@ -40,6 +41,7 @@ namespace UnityEngine
             }
             s_objects.Clear();
             s_pendingDestroy.Clear();
+            s_nextFrame.Clear();
             Scenes.Clear();
             s_resources.Clear();
             s_services.Clear();
@@ -97,12 +99,18 @@ namespace UnityEngine
 
         public static void LoadScene(string name) { LoadNow(name); }
 
+        /// <summary>What a plug-in finishes later, as a store's connection does: run at the start of the next frame.</summary>
+        public static void NextFrame(Action action) { s_nextFrame.Add(action); }
+
         public static void Frame()
         {
             if (!Running)
             {
                 return;
             }
+            List<Action> finishing = s_nextFrame.ToList();
+            s_nextFrame.Clear();
+            finishing.ForEach(action => action());
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.m_awoken && !b.m_started && IsLive(b)))
             {
                 behaviour.m_started = true;
