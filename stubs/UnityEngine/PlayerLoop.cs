@@ -2,6 +2,7 @@
 // printout of the screen with what the plug-in stand-ins showed.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -218,7 +219,8 @@ namespace UnityEngine
                     if (shown is GUIText text && text.text.Length > 0)
                         items.Add(go.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + Describe(text.color));
                     else if (shown is SpriteRenderer sprite && sprite.sprite != null)
-                        items.Add(go.name + ": sprite " + sprite.sprite.name + Describe(sprite.color));
+                        items.Add(go.name + ": sprite " + sprite.sprite.name + Describe(sprite.color)
+                            + (go.GetComponent<Rigidbody2D>() != null ? " y " + go.transform.position.y.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty));
                     else if (shown is GUITexture texture)
                         items.Add(go.name + ": texture " + texture.pixelInset.width + "x" + texture.pixelInset.height + Describe(texture.color));
                 }
