@@ -53,8 +53,7 @@ public class UM_GameServiceManager : MonoBehaviour
 
     public void ShowLeaderBoardUI(UM_Leaderboard leaderboard)
     {
-        m_scores.TryGetValue(leaderboard.id, out int score);
-        PlayerLoop.Show("Leaderboard " + leaderboard.id + ": " + (m_scores.ContainsKey(leaderboard.id) ? score.ToString() : "no score"));
+        PlayerLoop.Show("Leaderboard " + leaderboard.id + ": " + (m_scores.TryGetValue(leaderboard.id, out int score) ? score.ToString() : "no score"));
     }
 
     public void ShowLeaderBoardsUI()
