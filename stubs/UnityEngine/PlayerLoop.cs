@@ -126,7 +126,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in ActiveObjects())
             {
-                go.GetComponent<Rigidbody2D>()?.Step(Time.deltaTime);
+                go.rigidbody2D?.Step(Time.deltaTime);
             }
             EndOfFrame();
         }
@@ -220,7 +220,7 @@ namespace UnityEngine
                         items.Add(go.name + ": \"" + text.text.Replace("\n", "\\n") + "\"" + Describe(text.color));
                     else if (shown is SpriteRenderer sprite && sprite.sprite != null)
                         items.Add(go.name + ": sprite " + sprite.sprite.name + Describe(sprite.color)
-                            + (go.GetComponent<Rigidbody2D>() != null ? " y " + go.transform.position.y.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty));
+                            + (go.rigidbody2D != null ? " y " + go.transform.position.y.ToString("0.00", CultureInfo.InvariantCulture) : string.Empty));
                     else if (shown is GUITexture texture)
                         items.Add(go.name + ": texture " + texture.pixelInset.width + "x" + texture.pixelInset.height + Describe(texture.color));
                 }
