@@ -122,6 +122,8 @@ namespace PelbeLor.Library
     /// </summary>
     public class RandomUtil<T>
     {
+        private static System.Random m_rand = new System.Random();
+
         /// <summary>
         /// 각각의 아이템이 등장할 확률을 리스트로 입력하면, 결과를 반환한다.
         /// </summary>
@@ -135,10 +137,8 @@ namespace PelbeLor.Library
                 sum += kv.Value;
             }
 
-            // Seeding from clock ticks means two calls within the same tick return the same
-            // result.
-            System.Random rand = new System.Random((int)DateTime.Now.Ticks);
-            int roulat = rand.Next(sum);
+            // One generator serves every call, so draws in quick succession stay independent.
+            int roulat = m_rand.Next(sum);
 
             int accumulate = 0;
             foreach (KeyValuePair<T, int> kv in probList)
