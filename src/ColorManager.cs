@@ -34,17 +34,21 @@ public class ColorManager : TMonoSingleton<ColorManager>
         {
             // 입력 결과 생성.
             string[] input = m_keyboard.text.Split(' ');
+            int r, g, b;
 
             // Parsed as integers and stored as 0–255 channel values; SetColor divides them by 255
-            // to get Unity's 0–1 range.
-            this.r = int.Parse(input[0]);
-            this.g = int.Parse(input[1]);
-            this.b = int.Parse(input[2]);
+            // to get Unity's 0–1 range. Text that does not give three integers keeps the colour.
+            if (3 <= input.Length && int.TryParse(input[0], out r) && int.TryParse(input[1], out g) && int.TryParse(input[2], out b))
+            {
+                this.r = r;
+                this.g = g;
+                this.b = b;
 
-            // 색상 설정
-            SetColor(this.r, this.g, this.b);
-            // Cleared only after the text is parsed, so isFinishInput stays false until the new
-            // colour is in place.
+                // 색상 설정
+                SetColor(this.r, this.g, this.b);
+            }
+            // Cleared after the text is parsed, so isFinishInput stays false until the new
+            // colour is in place, and cleared either way, so the input always finishes.
             m_keyboard = null;
         }
     }

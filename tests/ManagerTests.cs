@@ -90,6 +90,12 @@ public class ManagerTests : World
         Assert.Equal(sprite.color, text.color);
 
         colors.SetColor(0.0f, 0.0f, 255.0f);
+        foreach (string typed in new[] { "0 0", "0 zero 0" })
+        {
+            colors.InputColor();
+            PlayerLoop.Type(typed);
+            Assert.True(colors.isFinishInput());
+        }
         colors.ApplyColor(target);
         Assert.Equal(new Color(0.0f, 0.0f, 1.0f), text.color);
     }
