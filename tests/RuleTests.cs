@@ -116,7 +116,7 @@ public class RuleTests : World
     }
 
     [Fact]
-    public void SplashFillsTheScreenFadesOutAndLoadsTheNextScene()
+    public void SplashFitsTheScreenFadesOutAndLoadsTheNextScene()
     {
         PlayerLoop.Scenes["Next"] = () => { };
         GameObject logo = new GameObject();
@@ -128,7 +128,7 @@ public class RuleTests : World
         logo.AddComponent<GUIFontSize>();
 
         PlayerLoop.Wait(1.875f);
-        Assert.Equal(new Rect(-1136.0f, -568.0f, 2272.0f, 1136.0f), texture.pixelInset);
+        Assert.Equal(new Rect(-320.0f, -160.0f, 640.0f, 320.0f), texture.pixelInset);
         Assert.Equal(0.5f, texture.color.a, 1);
         Assert.Equal(40, label.fontSize);
         PlayerLoop.Wait(0.2f);

@@ -18,7 +18,7 @@ namespace PelbeLor.Library
 
             // Scales the texture to fit the screen while keeping its aspect ratio, then centres
             // it.
-            if (rectWidth / guiTexture.pixelInset.width > rectHeight / guiTexture.pixelInset.height)
+            if (rectWidth / guiTexture.pixelInset.width < rectHeight / guiTexture.pixelInset.height)
             {
                 rectHeight = guiTexture.pixelInset.height * rectWidth / guiTexture.pixelInset.width;
             }
