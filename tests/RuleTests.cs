@@ -96,7 +96,10 @@ public class RuleTests : World
         UnityEngine.Object.Destroy(screen);
         PlayerLoop.Frame();
         PlayerLoop.Tap("Button");
-        Assert.Equal(new[] { "button", "screen", "button", "screen", "screen first", "button" }, touched);
+        button.SetActive(false);
+        button.SetActive(true);
+        PlayerLoop.Tap("Button");
+        Assert.Equal(new[] { "button", "screen", "button", "screen", "screen first", "button", "button" }, touched);
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace PelbeLor
 {
 	/// <summary>
-	/// Base for touch targets: registers with TouchManager in Awake and unregisters in OnDisable.
+	/// Base for touch targets: registers with TouchManager in OnEnable and unregisters in OnDisable.
 	/// </summary>
 	abstract public class TouchObjectBase : MonoBehaviour , ITouchable
 	{
@@ -19,7 +19,7 @@ namespace PelbeLor
 		{
 		}
 
-		private void Awake()
+		private void OnEnable()
 		{
 			Library.Unity.TMonoSingleton<TouchManager>.Instance.AddTouchObject( this );
 		}

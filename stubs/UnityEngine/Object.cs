@@ -91,7 +91,12 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            bool wasActive = activeInHierarchy;
             m_activeSelf = value;
+            if (wasActive != activeInHierarchy)
+            {
+                PlayerLoop.Enable(this, value);
+            }
             PlayerLoop.Awake(this);
         }
 

@@ -276,8 +276,22 @@ namespace UnityEngine
             {
                 behaviour.m_awoken = true;
                 Call(behaviour, "Awake");
+                if (behaviour.enabled)
+                {
+                    Call(behaviour, "OnEnable");
+                }
             }
             go.transform.m_children.ToList().ForEach(child => Awake(child.gameObject));
+        }
+
+        /// <summary>OnEnable or OnDisable for every awake component under this object whose activity SetActive changed.</summary>
+        internal static void Enable(GameObject go, bool enable)
+        {
+            foreach (MonoBehaviour behaviour in go.m_components.OfType<MonoBehaviour>().Where(b => b.m_awoken && !b.m_destroyed && b.enabled).ToList())
+            {
+                Call(behaviour, enable ? "OnEnable" : "OnDisable");
+            }
+            go.transform.m_children.Where(child => child.gameObject.m_activeSelf).ToList().ForEach(child => Enable(child.gameObject, enable));
         }
 
         internal static Object Clone(Object original, Vector3? position)
@@ -353,7 +367,10 @@ namespace UnityEngine
             }
             if (obj is MonoBehaviour behaviour && behaviour.m_awoken)
             {
-                Call(behaviour, "OnDisable");
+                if (IsLive(behaviour))
+                {
+                    Call(behaviour, "OnDisable");
+                }
                 Call(behaviour, "OnDestroy");
             }
             obj.m_destroyed = true;
