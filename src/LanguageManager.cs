@@ -57,12 +57,12 @@ public class LanguageManager : PelbeLor.Library.Unity.TMonoSingleton<LanguageMan
                 // Uses the Android Java Locale, which exists only on Android.
                 var actClass = new AndroidJavaClass("java.util.Locale");
                 var defLocale = actClass.CallStatic<AndroidJavaObject>("getDefault");
-                string lang = defLocale.Call<string>("getLanguage");
+                string lang = defLocale.Call<string>("getLanguage") + "_" + defLocale.Call<string>("getCountry");
 
                 new MobileNativeMessage("test", lang);
             
-                // The traditional table is chosen only when getLanguage returns exactly "zh_TW";
-                // any other value gets simplified.
+                // The traditional table is chosen only when the language and country give exactly
+                // "zh_TW"; any other value gets simplified.
                 if(lang == "zh_TW")
                 {
                     // 번체.
