@@ -65,6 +65,7 @@ namespace PelbeLor
 		{
 			m_isNoAdModeActivate = true;
 			HideAdMobBanner();
+			HideAdMobMiddleBanner();
 		}
 
 		public void InitAdMob()
