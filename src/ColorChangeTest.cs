@@ -113,13 +113,6 @@ public class ColorChangeTest : MonoBehaviour
             return;
         }
 
-        // 터치 발생 확인.
-        bool isTouch = false;
-        if(Input.GetMouseButton(0) || Input.touchCount > 0)
-        {
-            isTouch = true;
-        }
-
         // 게임 테스트 진행.
         if (m_updateTime < m_appearTime)
         {

@@ -111,13 +111,6 @@ public class VibrateTest : MonoBehaviour
             return;
         }
 
-        // 터치 발생 확인.
-        bool isTouch = false;
-        if (Input.GetMouseButton(0) || Input.touchCount > 0)
-        {
-            isTouch = true;
-        }
-
         // 게임 테스트 진행.
         if (m_updateTime < m_appearTime)
         {
