@@ -36,9 +36,8 @@ public class ResultScene : MonoBehaviour
             dic[item.testType].text = text;
         }
 
-        // Despite its name, this is true when no test failed.
-        bool isExistFailure = (null == result.Find(x => x.isSuccess == false));
-        if (isExistFailure)
+        bool isAllSuccess = (null == result.Find(x => x.isSuccess == false));
+        if (isAllSuccess)
         {
             float totalTime = 0.0f;
             foreach (TestResult item in result)
