@@ -75,9 +75,9 @@ namespace PelbeLor
 			DontDestroyOnLoad( UM_AdManager.instance );
 			if (GoogleMobileAd.controller == null)
 				return;
-			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_loaded", new UnionAssets.FLE.EventHandlerFunction(this.OnAdMobInterstitialLoaded));
-			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_failed_loading", new UnionAssets.FLE.EventHandlerFunction(this.OnAdMobInterstitialLoadFailed));
-			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", new UnionAssets.FLE.EventHandlerFunction(this.OnAdMobInterstitialClosed));
+			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_loaded", OnAdMobInterstitialLoaded);
+			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_failed_loading", OnAdMobInterstitialLoadFailed);
+			GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", OnAdMobInterstitialClosed);
 		}
 
 		public void OnAdMobBannerLoaded()
