@@ -4,7 +4,7 @@ using PelbeLor.Library.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The managers' jobs, through their public calls as the scripts make them.</summary>
+/// <summary>The managers' work, through their public calls as the scripts make them.</summary>
 public class ManagerTests : World
 {
     [Fact]

@@ -6,7 +6,7 @@ using PelbeLor.Library.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: grades, strings, library helpers, touch dispatch and effects.</summary>
+/// <summary>The rules the game rests on: grades, strings, library helpers, touch dispatch and effects.</summary>
 public class RuleTests : World
 {
     [Fact]

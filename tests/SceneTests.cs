@@ -3,7 +3,7 @@ using PelbeLor.Library.Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The jobs that need the scenes, played through the player's own scene table.</summary>
+/// <summary>The parts of the game that need the scenes, played through the player's own scene table.</summary>
 public class SceneTests : World
 {
     /// <summary>Each test waits out its countdown and its longest delay, then taps after the cue.</summary>
